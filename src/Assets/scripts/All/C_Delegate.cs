@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.scripts.All
+{
+    /// <summary>
+    /// Parameterless click callback for this namespace.
+    /// </summary>
+    public delegate void OnClick();
+}
