@@ -16,7 +16,7 @@ namespace Assets.scripts.Menu
             Instance = this;
         }
 
-        public static C_Enums.Local Locale = C_Enums.Local.Eng;
+        public static C_Enums.Local Locale = C_Enums.Local.ENG;
 
         private static float _time = 0f;
 
