@@ -65,7 +65,7 @@ public class C_Game : MonoBehaviour
         mPs_Bubbles.renderer.sortingOrder = -31;
 
         GoogleAnalytics.Instance.LogScreen("Game");
-        MenuController.SetBanerUp(true);
+        C_MainMenu.f_SetBanerUP(true);
         m_FirstStartHelp = true;
         m_CanStartHelp = true;
         m_CurentRoom = 4;

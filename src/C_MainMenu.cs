@@ -17,7 +17,7 @@ public class C_MainMenu : MonoBehaviour
 
     private Dictionary<int, int> md_LoadScenes = new Dictionary<int, int>();
     /// <summary>
-    /// A missing key here throws in f_ButClick.
+    /// Not read: the buttons play their sounds from Interface.AudioClips.
     /// </summary>
     public static Dictionary<C_Enums.Effects, AudioClip> md_Effects = new Dictionary<C_Enums.Effects, AudioClip>();
     // Use this for initialization
@@ -88,36 +88,37 @@ public class C_MainMenu : MonoBehaviour
                 break;
             case C_Enums.ButtonType.eExit:
                 print((C_Enums.ButtonType.eExit));
-                C_Sound.f_PlaySound(mas_Effects, md_Effects[C_Enums.Effects.otherButton]);
+                C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.otherButton]);
                 Application.Quit();
                 break;
             case C_Enums.ButtonType.eMenu:
                 print((C_Enums.ButtonType.eMenu));
                 break;
             case C_Enums.ButtonType.ePro:
-                C_Sound.f_PlaySound(mas_Effects, md_Effects[C_Enums.Effects.startButton]);
+                C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.startButton]);
                 print((C_Enums.ButtonType.ePro));
                 break;
             case C_Enums.ButtonType.ePlay:
                 Clauds.SetActive(false);
                 // Clouds are hidden before the play zoom starts.
-                C_Sound.f_PlaySound(mas_Effects, md_Effects[C_Enums.Effects.startButton]);
+                C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.startButton]);
                 print((C_Enums.ButtonType.ePlay));
                 mc_ButOff.f_ButtonOff();
                 break;
             case C_Enums.ButtonType.eSite:
-                C_Sound.f_PlaySound(mas_Effects, md_Effects[C_Enums.Effects.otherButton]);
+                C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.otherButton]);
                 print((C_Enums.ButtonType.eSite));
                 Application.OpenURL("market://search?q=pub:Example+Studio");
                 break;
             case C_Enums.ButtonType.eRate:
-                print(md_Effects.Count);
-                C_Sound.f_PlaySound(mas_Effects, md_Effects[C_Enums.Effects.otherButton]);
+                print(Assets.scripts.Menu.Interface.AudioClips.Count);
+                C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.otherButton]);
                 print((C_Enums.ButtonType.eRate));
                 Application.OpenURL("market://details?id=com.example.app");
                 break;
             case C_Enums.ButtonType.eSound:
                 print((C_Enums.ButtonType.eSound));
+                mc_ButType.GetComponent<C_SoundCheck>().f_soundCheck();
                 break;
 
             default:

@@ -26,6 +26,11 @@ namespace Assets.scripts.Menu
             // Holding activation keeps the loaded scene waiting, so Play switches without a load
             // pause.
             _asyncOperation.allowSceneActivation = false;
+
+            PlayButton.OnClick += OnPlayButton_Press;
+            RateButton.OnClick += OnRateButton_Press;
+            SiteButton.OnClick += OnSiteButton_Press;
+            ExitButton.OnClick += OnExitButton_Press;
         }
 
         public void OnPlayButton_Press()

@@ -11,6 +11,8 @@ namespace Assets.scripts.Menu
 
         public Button PurchaseButton;
 
+        public C_Locale LocalePanel;
+
         private void Awake()
         {
             Instance = this;
@@ -24,9 +26,11 @@ namespace Assets.scripts.Menu
         {
             GoogleAnalytics.Instance.LogScreen("Menu");
 
-            SetBanerUp(false);
+            C_MainMenu.f_SetBanerUP(false);
 
             Locale = C_Locale.f_GetLang();
+
+            LocalePanel.f_Start();
 
             _time = Time.time;
 
