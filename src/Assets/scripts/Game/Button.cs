@@ -51,8 +51,8 @@ namespace Assets.scripts.Game
 
         private IEnumerator _OnMouseExit()
         {
-            // On exit the scale eases to 10% above the start scale, not back to the start.
-            var target = _startScale + _scleOffset;
+            // On exit the scale eases back to the start scale.
+            var target = _startScale;
             while (Vector3.Distance(transform.localScale, target) > 0.01f)
             {
                 if (_mouseOverLock)

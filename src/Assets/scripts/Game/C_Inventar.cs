@@ -257,9 +257,8 @@ namespace Assets.scripts.Game
 
         public bool IsInBounds(Vector3 pos)
         {
-            // The sprite bounds are in the sprite's local space, so pos is compared without the
-            // panel's transform.
-            return transform.FindChild("BG").GetComponent<SpriteRenderer>().sprite.bounds.Contains(pos);
+            // The BG renderer's bounds are in the world, as pos is.
+            return transform.FindChild("BG").GetComponent<SpriteRenderer>().bounds.Contains(pos);
         }
 
         private void MoweToPos()

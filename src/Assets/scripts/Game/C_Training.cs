@@ -5,7 +5,7 @@ namespace Assets.scripts.Game
     class C_Training : MonoBehaviour
     {
         public GameObject[] TaskObjects;
-        public int _index;
+        public int _index = -1;
 
 
         // Use this for initialization
