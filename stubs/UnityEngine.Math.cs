@@ -63,6 +63,7 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 
         public Vector3 extents { get { return size * 0.5f; } }
+        public override string ToString() { return "Center: " + center + ", Size: " + size; }
 
         public bool Contains(Vector3 p)
         {

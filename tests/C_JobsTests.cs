@@ -324,6 +324,7 @@ public class C_JobsTests
         Assert.True(f_Items().All(i => i.m_SetInTrue));
         C_Host.f_Wait(9f);
         Assert.True(Camera.main.orthographicSize >= 35.5f);
+        Assert.False(f_Get<AudioSource>("Water").enabled);
         var log = f_Log();
         Assert.Contains("sound ENG/Other/2", log);
         Assert.Contains("sound ENG/Other/3", log);
