@@ -310,8 +310,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-        public void Play() { isPlaying = true; Engine.Log("particles " + name); }
+        public void Play() { Engine.Log("particles " + name); }
     }
 
     public class Animator : Behaviour
@@ -323,8 +322,6 @@ namespace UnityEngine
             md_Bools[flag] = value;
             Engine.Log("anim " + name + ": " + flag + " " + value);
         }
-
-        public bool GetBool(string flag) { return md_Bools.TryGetValue(flag, out var b) && b; }
     }
 
     public class AudioClip : Object

@@ -168,13 +168,13 @@ public class C_JobsTests
         f_Tap("ArrowLeft");
         C_Host.f_Wait(1f);
         Assert.True(f_Get<BoxCollider>("Block").enabled);
-        Assert.True(f_Get<Animator>("Char").GetBool("move"));
+        Assert.True(f_Get<Animator>("Char").md_Bools["move"]);
         Assert.Equal(-1f, Engine.Find("Char").transform.localScale.x);
         C_Host.f_Wait(2.2f);
         Assert.Equal(3, C_Game.m_CurentRoom);
         Assert.Equal(-45f, Engine.Find("Rooms").transform.position.x, 3);
         Assert.False(f_Get<BoxCollider>("Block").enabled);
-        Assert.False(f_Get<Animator>("Char").GetBool("move"));
+        Assert.False(f_Get<Animator>("Char").md_Bools["move"]);
     }
 
     [Fact]
@@ -309,10 +309,10 @@ public class C_JobsTests
         Assert.Contains("sound ENG/Mama/4/4", log);
         C_Host.f_Wait(1.5f);
         Assert.Contains("sound Other/parentsHAHA", f_Log());
-        Assert.True(f_Get<Animator>("Father").GetBool("fall"));
+        Assert.True(f_Get<Animator>("Father").md_Bools["fall"]);
         C_Host.f_Wait(1.5f);
         Assert.False(f_Get<BoxCollider>("Block").enabled);
-        Assert.False(f_Get<Animator>("Mother").GetBool("fall"));
+        Assert.False(f_Get<Animator>("Mother").md_Bools["fall"]);
         Assert.Equal(-12f, Engine.Find("Mother").transform.position.x, 3);
     }
 
@@ -355,7 +355,7 @@ public class C_JobsTests
 
         f_Get<Animator>("Mother").SetBool("fall", true);
         Engine.Find("Mother").transform.SendMessage("f_FallOff");
-        Assert.False(f_Get<Animator>("Mother").GetBool("fall"));
+        Assert.False(f_Get<Animator>("Mother").md_Bools["fall"]);
         Engine.Find("Mother").transform.SendMessage("f_LoadLevel");
         Engine.Frame();
         Assert.Equal(1, Engine.m_Scene);
