@@ -72,7 +72,8 @@ public static class C_Host
         for (float t = 0f; t < seconds && !Engine.m_Quit; t += Time.deltaTime) Engine.Frame();
     }
 
-    private static void f_Press(float x, float y, bool held)
+    // One frame with the mouse at (x, y), its button held or not.
+    public static void f_Press(float x, float y, bool held)
     {
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
         Input.ms_Held = held;

@@ -86,12 +86,9 @@ public class C_JobsTests
         Engine.m_Quit = false;
 
         var play = Engine.Find("Play");
-        Input.mousePosition = Camera.main.WorldToScreenPoint(play.transform.position);
-        Input.ms_Held = true;
-        Engine.Frame();
+        C_Host.f_Press(play.transform.position.x, play.transform.position.y, true);
         Assert.Equal(0.9f, play.transform.localScale.x, 3);
-        Input.ms_Held = false;
-        Engine.Frame();
+        C_Host.f_Press(play.transform.position.x, play.transform.position.y, false);
         Assert.Equal(1f, play.transform.localScale.x, 3);
         Assert.False(Engine.Find("Clouds").activeSelf);
         C_Host.f_Wait(5f);
@@ -377,10 +374,10 @@ public class C_JobsTests
         Assert.InRange(list.position.y, 0f, 3f);
 
         var button = Engine.Find("SiteButton").transform;
-        Input.mousePosition = Camera.main.WorldToScreenPoint(button.position);
+        C_Host.f_Press(button.position.x, button.position.y, false);
         C_Host.f_Wait(2f);
         Assert.InRange(button.localScale.x, 0.9f, 0.92f);
-        Input.mousePosition = Camera.main.WorldToScreenPoint(Vector3.zero);
+        C_Host.f_Press(0f, 0f, false);
         C_Host.f_Wait(2f);
         Assert.InRange(button.localScale.x, 0.98f, 1f);
     }

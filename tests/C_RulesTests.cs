@@ -9,13 +9,6 @@ using static C_Play;
 /// </summary>
 public class C_RulesTests
 {
-    private static void f_Press(float x, float y, bool held, float seconds)
-    {
-        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
-        Input.ms_Held = held;
-        C_Host.f_Wait(seconds);
-    }
-
     [Fact]
     public void SwipeMovesOnlyWhenLongQuickAndLevel()
     {
@@ -23,9 +16,10 @@ public class C_RulesTests
         C_Host.f_Wait(5.5f);
         C_Host.f_Drag(-3f, 1f, 0f, 1f);
         C_Host.f_Drag(-3f, 1f, 1f, 4f);
-        f_Press(-3f, 1f, true, 1.6f);
-        f_Press(3f, 1f, true, 0.1f);
-        f_Press(3f, 1f, false, 0.1f);
+        C_Host.f_Press(-3f, 1f, true);
+        C_Host.f_Wait(1.6f);
+        C_Host.f_Press(3f, 1f, true);
+        C_Host.f_Press(3f, 1f, false);
         Assert.Equal(4, C_Game.m_CurentRoom);
         Assert.False(f_Get<BoxCollider>("Block").enabled);
 
