@@ -577,6 +577,8 @@ public class C_Game : MonoBehaviour
             if (ml_Items[i].m_ID == id)
             {
                     ml_Items[i].m_SetInTrue = false;
+                    ml_Items[i].GetComponent<BoxCollider>().enabled = true;
+                    md_Rooms[4][tmp].s_isReady = false;
                     ml_Items[i].f_SetShadow(false);
                     ml_Items[i].f_SetScale(ml_Items[i].m_StartScaleOnBug);
                     ml_Items[i].f_SetParent(ml_BugDespPos[1].f_getTrans(), Inventar.transform);

@@ -94,7 +94,6 @@ public class C_Item : MonoBehaviour
     void Start ()
     {
         f_SetShadow(false);
-        m_StartScaleOnScene = transform.localScale;
     }
 
     public void SetPrototypePos()

@@ -65,6 +65,21 @@ public class C_RulesTests
     }
 
     [Fact]
+    public void CartItemThatStartedOnItsPlaceIsSetAtSceneSizeAndFinishesItsRoom()
+    {
+        f_NewGame(seed: 22);
+        var carted = f_Items().Single(i => i.s_InBug);
+        var place = carted.ms_Parent.GetComponent<C_Place>();
+        Assert.Equal(carted.m_ID, place.m_IDPlace);
+        Assert.False(place.s_isReady);
+        f_Tap(carted.gameObject);
+        Assert.True(carted.m_SetInTrue);
+        Assert.Equal(Vector3.one, carted.transform.localScale);
+        f_Sweep(() => Engine.Find("HallWin1").activeSelf);
+        Assert.True(Engine.Find("HallWin1").activeSelf);
+    }
+
+    [Fact]
     public void DropOnCartStoresTheItemUntilTheCartIsFull()
     {
         f_NewGame();
