@@ -50,8 +50,8 @@ public class C_Game : MonoBehaviour
     public C_AskPanel AskPanel;
     public C_HelpPanel HelpPanel;
     /// <summary>
-    /// The starting room is 4. Start resets both static fields because they keep their values
-    /// across scene loads.
+    /// The starting room is 4. Start resets these static fields, and Win, because they keep their
+    /// values across scene loads.
     /// </summary>
     public static int m_CurentRoom = 4;
     public static int m_MaxRooms = 6;
@@ -70,6 +70,7 @@ public class C_Game : MonoBehaviour
         m_CanStartHelp = true;
         m_CurentRoom = 4;
         m_MaxRooms = 6;
+        Win = false;
         
         C_Sound.f_LoadOtherVoise(MenuController.Locale + "/Other");
        

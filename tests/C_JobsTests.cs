@@ -328,6 +328,10 @@ public class C_JobsTests
         Assert.Contains("anim MotherOut: fall True", log);
         C_Host.f_Wait(2f);
         Assert.Equal(1, Engine.m_Scene);
+        Engine.LoadScene(2);
+        C_Host.f_Wait(0.1f);
+        f_Move("ArrowLeft");
+        Assert.True(f_Get<AudioSource>("Water").enabled);
     }
 
     [Fact]

@@ -29,7 +29,6 @@ public static class C_Play
         Environment.SetEnvironmentVariable("LANG", lang);
         UnityEngine.Random.InitState(seed);
         Interface.AudioClips.Clear();
-        C_Game.Win = false;
         AudioListener.volume = 1f;
         AdmobManager.Instance.isAdvertsDisabled = false;
         Engine.m_Quit = false;
