@@ -9,7 +9,9 @@ public class C_SoundCheck : MonoBehaviour {
 	private bool sound = true;
 
 	void Start () {
-	
+		// Sound stays muted across scenes, so the button takes its state from the listener.
+		sound = AudioListener.volume > 0;
+		ms_SpriteRenderer.sprite = sound ? ms_On : ms_Off;
 	}
 	
 	public void f_soundCheck()

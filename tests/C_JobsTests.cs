@@ -140,6 +140,10 @@ public class C_JobsTests
         Assert.Equal("sound off", sprite.sprite.name);
         f_Tap("Pro");
         Assert.Contains("sound Other/startButton (muted)", f_Log());
+        Engine.LoadScene(1);
+        C_Host.f_Wait(0.1f);
+        sprite = f_Get<SpriteRenderer>("Sound");
+        Assert.Equal("sound off", sprite.sprite.name);
         f_Tap("Sound");
         Assert.Equal(1f, AudioListener.volume);
         Assert.Equal("Sound", sprite.sprite.name);
