@@ -241,12 +241,16 @@ public class C_Game : MonoBehaviour
                         Inventar.Close();
                         C_Sound.f_PlaySound(mas_Effects, Interface.AudioClips[C_Enums.Effects.otherButton]);
                         m_arrowBlinc = false;
+                        for (int i = 0; i < ml_Arrow.Count; i++)
+                            ml_Arrow[i].color = new Color(1f, 1f, 1f, 1f);
                         mc_Rooms.f_RoomsMove(C_Enums.Arrow.left);
                         break;
                     case 1:
                         Inventar.Close();
                         C_Sound.f_PlaySound(mas_Effects, Interface.AudioClips[C_Enums.Effects.otherButton]);
                         m_arrowBlinc = false;
+                        for (int i = 0; i < ml_Arrow.Count; i++)
+                            ml_Arrow[i].color = new Color(1f, 1f, 1f, 1f);
                         mc_Rooms.f_RoomsMove(C_Enums.Arrow.right);
                         break;
                 }

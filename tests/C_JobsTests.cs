@@ -253,6 +253,8 @@ public class C_JobsTests
         var a = f_Game().ml_Arrow[1].color.a;
         C_Host.f_Wait(0.2f);
         Assert.True(f_Game().ml_Arrow[1].color.a < a);
+        C_Host.f_Drag(3f, 1f, -3f, 1f);
+        Assert.All(f_Game().ml_Arrow, arrow => Assert.Equal(1f, arrow.color.a));
     }
 
     [Fact]
