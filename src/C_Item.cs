@@ -260,7 +260,7 @@ public class C_Item : MonoBehaviour
         // The shadow always sits one order beneath the item so it draws behind it.
         gameObject.GetComponent<SpriteRenderer>().sortingOrder = -20;
         if (m_HaveShadow)
-            gameObject.transform.Find("shadow").GetComponent<SpriteRenderer>().sortingOrder = -19;
+            gameObject.transform.Find("shadow").GetComponent<SpriteRenderer>().sortingOrder = -21;
     }
 
     public void f_SetOrder(int order)

@@ -207,6 +207,7 @@ public class C_JobsTests
         C_Host.f_Drag(p.x, p.y, 0f, 0f);
         Assert.True(carted.m_SetInTrue);
         Assert.Equal(Engine.Find("Place" + carted.m_ID).transform, carted.transform.parent);
+        Assert.True(carted.transform.Find("shadow").GetComponent<SpriteRenderer>().sortingOrder < carted.GetComponent<SpriteRenderer>().sortingOrder);
         Assert.Equal(0, f_Game().ml_BugDespPos[1].m_Curent);
     }
 
