@@ -349,9 +349,9 @@ public class C_Game : MonoBehaviour
             }
             else
             {
-                // When this fails, the item cannot be stored, so it is returned to its start. The
-                // voice line plays only if a cart is full.
-                if (!Inventar.AddItemInOpenInventar(mc_Item, ml_BugDespPos[IndexEmtiTelega()].f_getTrans(), true)) // если телеги полны и мы закрыты и нету места на сцене
+                // When the emptiest cart is full or this fails, the item cannot be stored, so it is
+                // returned to its start. The voice line plays only if a cart is full.
+                if (ml_BugDespPos[IndexEmtiTelega()].f_IsFull() || !Inventar.AddItemInOpenInventar(mc_Item, ml_BugDespPos[IndexEmtiTelega()].f_getTrans(), true)) // если телеги полны и мы закрыты и нету места на сцене
                 {
                     print("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
                     // Only carts 0 and 1 are checked, so ml_BugDespPos must hold at least two
@@ -422,7 +422,10 @@ public class C_Game : MonoBehaviour
             {
                 print("d");
                 print(0);
-                if (!Inventar.AddItemInOpenInventar(mc_Item, ml_BugDespPos[IndexEmtiTelega()].f_getTrans(), false)) // если телеги полны и мы закрыты и нету места на сцене
+                // A full emptiest cart refuses the item, as a drop does: it stays where it is.
+                if (ml_BugDespPos[IndexEmtiTelega()].f_IsFull())
+                    AudioSource.PlayClipAtPoint(C_Sound.ml_OtherVoise[1], Vector3.zero);
+                else if (!Inventar.AddItemInOpenInventar(mc_Item, ml_BugDespPos[IndexEmtiTelega()].f_getTrans(), false)) // если телеги полны и мы закрыты и нету места на сцене
                 {  print(1); mc_Item.m_Telega = IndexEmtiTelega();
                     mc_Item.f_SetParent(ml_BugDespPos[mc_Item.m_Telega].f_getTrans(), Inventar.transform);
                     mc_Item.s_InBug = true;

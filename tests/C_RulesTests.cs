@@ -98,6 +98,17 @@ public class C_RulesTests
         Assert.Equal(p, foreign[1].transform.position);
         Assert.Equal(1, cart.m_Curent);
         Assert.Contains("sound ENG/Other/1", f_Log());
+
+        // Both carts full: a tap, or a drop on the open inventory, stores nothing either.
+        f_Game().ml_BugDespPos[1].m_MaxItem = 1;
+        f_Tap(foreign[1].gameObject);
+        f_Tap("Handle");
+        C_Host.f_Wait(1f);
+        C_Host.f_Drag(p.x, p.y, -7.6f, -3f);
+        Assert.False(foreign[1].s_InBug);
+        Assert.Equal(1, cart.m_Curent);
+        Assert.Equal(1, f_Game().ml_BugDespPos[1].m_Curent);
+        Assert.Equal(3, f_Log().Count(l => l == "sound ENG/Other/1"));
     }
 
     [Fact]
