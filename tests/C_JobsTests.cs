@@ -384,6 +384,16 @@ public class C_JobsTests
         C_Host.f_Wait(2f);
         Assert.InRange(list.position.y, 0f, 3f);
 
+        var content = new GameObject("Content");
+        new GameObject("Line").transform.parent = content.transform;
+        content.transform.GetChild(0).localPosition = new Vector3(0f, -3f, 0f);
+        var scroller = new GameObject("Scroller");
+        scroller.transform.position = new Vector3(6f, 0f, 0f);
+        scroller.AddComponent<Assets.scripts.All.Scroll>().ScrolableObject = content.transform;
+        C_Host.f_Drag(3f, -1.5f, 3f, 1.5f);
+        Assert.Equal(0f, content.transform.position.x, 3);
+        Assert.True(content.transform.position.y > 0.5f);
+
         var button = Engine.Find("SiteButton").transform;
         C_Host.f_Press(button.position.x, button.position.y, false);
         C_Host.f_Wait(2f);

@@ -74,12 +74,12 @@ namespace Assets.scripts.All
                     var deltaY = _realTimeScroling.y - realTimePos.y;
                     // The drag follows the pointer's world delta from the press, smoothed by Lerp
                     // at 4 per second.
-                    ScrolableObject.position = Vector3.Lerp(transform.position, new Vector3(ScrolableObject.position.x, _startSOPos.y - deltaY, ScrolableObject.position.z), Time.deltaTime * 4);
+                    ScrolableObject.position = Vector3.Lerp(ScrolableObject.position, new Vector3(ScrolableObject.position.x, _startSOPos.y - deltaY, ScrolableObject.position.z), Time.deltaTime * 4);
                 }
                 else
                 {
                     var deltaX = _realTimeScroling.x - realTimePos.x;
-                    ScrolableObject.position = Vector3.Lerp(transform.position, new Vector3(_startSOPos.x - deltaX, ScrolableObject.position.y, ScrolableObject.position.z), Time.deltaTime * 4);
+                    ScrolableObject.position = Vector3.Lerp(ScrolableObject.position, new Vector3(_startSOPos.x - deltaX, ScrolableObject.position.y, ScrolableObject.position.z), Time.deltaTime * 4);
                 }
             }
         }
