@@ -208,7 +208,7 @@ namespace Assets.scripts.Game
         public void ScrollUp()
         {
             print("ScrollUp");
-            if (!_isOpen)
+            if (!_isOpen || _items.Count == 0)
                 return;
 
             var upperBorder = Camera.main.ScreenToWorldPoint(Vector3.zero).y + 3f;
@@ -225,17 +225,17 @@ namespace Assets.scripts.Game
                         item.transform.localPosition.z);
                     item.f_GoBack();
                 }
+                // Counters move only with a shift, so they stay within the list.
+                _scrolUpPos++;
+                if (_scrolDownPos > 0)
+                    _scrolDownPos--;
             }
-            // Counters move even when nothing shifted.
-            _scrolUpPos++;
-            if (_scrolDownPos > 0)
-                _scrolDownPos--;
         }
 
         public void ScrollDown()
         {
             print("ScrollDown");
-            if (!_isOpen)
+            if (!_isOpen || _items.Count == 0)
                 return;
 
             var downBorder = -Camera.main.ScreenToWorldPoint(Vector3.zero).y - 3.5f;
@@ -249,10 +249,10 @@ namespace Assets.scripts.Game
                         .gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size.y - 0.5f, item.transform.localPosition.z);
                     item.f_GoBack();
                 }
+                _scrolDownPos++;
+                if (_scrolUpPos > 0)
+                    _scrolUpPos--;
             }
-            _scrolDownPos++;
-            if (_scrolUpPos > 0)
-                _scrolUpPos--;
         }
 
         public bool IsInBounds(Vector3 pos)
@@ -263,7 +263,9 @@ namespace Assets.scripts.Game
 
         private void MoweToPos()
         {
-            // Restarts from the top limit, so any scroll offset is dropped.
+            // Restarts from the top limit, so any scroll offset is dropped, with its counters.
+            _scrolUpPos = 0;
+            _scrolDownPos = 0;
             _upperBorder = -Camera.main.ScreenToWorldPoint(Vector3.zero).y - 3.5f;
             foreach (var item in _items)
             {
