@@ -64,12 +64,13 @@ namespace Assets.scripts.Game
 
         private void OnMouseUp()
         {
-            // A missing handler is caught and logged instead of thrown.
+            // A missing handler is caught and logged instead of thrown; the handler's own
+            // exceptions go on to the engine.
             try
             {
                 OnClick();
             }
-            catch
+            catch (System.NullReferenceException) when (OnClick == null)
             {
                 print("OnClick not Set");
             }
