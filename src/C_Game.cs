@@ -425,7 +425,7 @@ public class C_Game : MonoBehaviour
                 // A full emptiest cart refuses the item, as a drop does: it stays where it is.
                 if (ml_BugDespPos[IndexEmtiTelega()].f_IsFull())
                     AudioSource.PlayClipAtPoint(C_Sound.ml_OtherVoise[1], Vector3.zero);
-                else if (!Inventar.AddItemInOpenInventar(mc_Item, ml_BugDespPos[IndexEmtiTelega()].f_getTrans(), false)) // если телеги полны и мы закрыты и нету места на сцене
+                else if (!Inventar.AddItemInOpenInventar(mc_Item, ml_BugDespPos[IndexEmtiTelega()].f_getTrans(), false)) // если мы закрыты и нету места на сцене
                 {  print(1); mc_Item.m_Telega = IndexEmtiTelega();
                     mc_Item.f_SetParent(ml_BugDespPos[mc_Item.m_Telega].f_getTrans(), Inventar.transform);
                     mc_Item.s_InBug = true;
