@@ -6,12 +6,12 @@ using Xunit;
 using static C_Play;
 
 /// <summary>
-/// One test a job of shared/JOBS.md, played through the example's scenes.
+/// One test a job of the game, played through the example's scenes.
 /// </summary>
 public class C_JobsTests
 {
     [Fact]
-    public void J01_BootFadesLoadsEffectsAndOpensTheMenu()
+    public void BootFadesLoadsEffectsAndOpensTheMenu()
     {
         f_Reset();
         Engine.LoadScene(0);
@@ -35,7 +35,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J02_MenuOpensWithScreenBannerLocalePushAndPurchase()
+    public void MenuOpensWithScreenBannerLocalePushAndPurchase()
     {
         f_New("fr_FR.UTF-8");
         Assert.Equal(C_Enums.Local.FRA, MenuController.Locale);
@@ -53,7 +53,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J03_InterfaceButtonsRateSiteExitPlay()
+    public void InterfaceButtonsRateSiteExitPlay()
     {
         f_New();
         f_Tap("RateButton");
@@ -70,7 +70,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J04_RaycastMenuButtonsActOnRelease()
+    public void RaycastMenuButtonsActOnRelease()
     {
         f_New();
         f_Tap("Site");
@@ -100,7 +100,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J05_PurchaseIsUnpaidUntilTheBillingCallback()
+    public void PurchaseIsUnpaidUntilTheBillingCallback()
     {
         f_New();
         f_Tap("Purchase");
@@ -113,7 +113,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J06_FlagArrowsStepTheLocaleAndTheGameUsesIt()
+    public void FlagArrowsStepTheLocaleAndTheGameUsesIt()
     {
         f_New("ru_RU.UTF-8");
         var strip = Engine.Find("FlagStrip").transform;
@@ -131,7 +131,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J07_SoundButtonMutesAndUnmutes()
+    public void SoundButtonMutesAndUnmutes()
     {
         f_New();
         var sprite = f_Get<SpriteRenderer>("Sound");
@@ -150,7 +150,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J08_BannerTopRightInGameAndInterstitialWhenLeft()
+    public void BannerTopRightInGameAndInterstitialWhenLeft()
     {
         f_New();
         C_Host.f_Wait(91f);
@@ -163,7 +163,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J09_ArrowMovesOneRoomAndTheCharacterWalks()
+    public void ArrowMovesOneRoomAndTheCharacterWalks()
     {
         f_NewGame();
         f_Tap("ArrowLeft");
@@ -179,7 +179,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J10_ItemsAreShuffledOverThePlacesAndTapsSetOrStoreThem()
+    public void ItemsAreShuffledOverThePlacesAndTapsSetOrStoreThem()
     {
         f_NewGame();
         var items = f_Items();
@@ -212,7 +212,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J11_InventoryOpensWithThisRoomsItemsFirstAndCloses()
+    public void InventoryOpensWithThisRoomsItemsFirstAndCloses()
     {
         f_NewGame();
         var inventar = f_Game().Inventar;
@@ -237,7 +237,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J12_HintsFlashGreenThenRedAndBlinkTheArrows()
+    public void HintsFlashGreenThenRedAndBlinkTheArrows()
     {
         f_NewGame();
         var carted = f_Items().Single(i => i.s_InBug);
@@ -259,7 +259,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J13_HelpShowsTheRoomsSpriteAndHidesOnTap()
+    public void HelpShowsTheRoomsSpriteAndHidesOnTap()
     {
         f_NewGame();
         f_Tap("What");
@@ -274,7 +274,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J14_ExitPromptNoHidesYesLeavesEscapeLeavesAtOnce()
+    public void ExitPromptNoHidesYesLeavesEscapeLeavesAtOnce()
     {
         f_NewGame();
         f_Tap("Back");
@@ -298,7 +298,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J15_FinishedRoomBringsTheParentsAndItsCelebration()
+    public void FinishedRoomBringsTheParentsAndItsCelebration()
     {
         f_NewGame();
         f_Sweep(() => f_Log().Contains("anim Mother: move True"));
@@ -321,7 +321,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J16_EveryItemSetWinsZoomsOutAndLoadsTheMenu()
+    public void EveryItemSetWinsZoomsOutAndLoadsTheMenu()
     {
         f_NewGame();
         f_Sweep(() => C_Game.Win);
@@ -342,7 +342,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J17_WaterBordersPigPointerAndTraining()
+    public void WaterBordersPigPointerAndTraining()
     {
         f_NewGame();
         var water = f_Get<AudioSource>("Water");
@@ -375,7 +375,7 @@ public class C_JobsTests
     }
 
     [Fact]
-    public void J17_ScrollDragsItsObjectAndButtonsShrinkUnderTheMouse()
+    public void ScrollDragsItsObjectAndButtonsShrinkUnderTheMouse()
     {
         f_New();
         var list = Engine.Find("List").transform;
