@@ -339,7 +339,7 @@ public class C_Game : MonoBehaviour
                 }
                 else
                 {
-                    Inventar.PutItemUnInventar(mc_Item);
+                    Inventar.PutItemInInventar(mc_Item);
                     mc_Item.f_GoBack();
                 }
                 mc_Item.m_CurentID = -1;
@@ -438,7 +438,7 @@ public class C_Game : MonoBehaviour
                     else
                     {
                         print(3);
-                        Inventar.PutItemUnInventar(mc_Item);
+                        Inventar.PutItemInInventar(mc_Item);
                         mc_Item.f_GoBack();
                     }
                     mc_Item.m_CurentID = -1;

@@ -24,7 +24,7 @@ namespace Assets.scripts.Game
 
         private Vector3 _startPosition, _openPosition;
         private SpriteRenderer _spriteRenderer;
-        private bool _isOpened, _isClosed, _isOpen, _scrollBreak;
+        private bool _isOpening, _isClosing, _isOpen, _scrollBreak;
 
         public event OnClick OnCloseInventar, OnOpenInventar;
 
@@ -62,7 +62,7 @@ namespace Assets.scripts.Game
         public void Open(int roomId)
         {
             // Ignored while already open or while an open or close slide is still running.
-            if (_isOpen || _isOpened || _isClosed)
+            if (_isOpen || _isOpening || _isClosing)
                 return;
 
             if (OnOpenInventar != null)
@@ -166,7 +166,7 @@ namespace Assets.scripts.Game
         /// Places the item at the current bottom of the stack and advances _upperBorder; relies on
         /// Open having set _upperBorder.
         /// </summary>
-        public void PutItemUnInventar(C_Item item)
+        public void PutItemInInventar(C_Item item)
         {
             item.f_SetSortingLayer(_sortingLayers[1]);
             var spriteRenderer = item.GetComponent<SpriteRenderer>();
@@ -201,7 +201,7 @@ namespace Assets.scripts.Game
 
             item.f_SetParent(parent, transform);
             AddItem(item);
-            PutItemUnInventar(item);
+            PutItemInInventar(item);
             return true;
         }
 
@@ -303,7 +303,7 @@ namespace Assets.scripts.Game
 
         private IEnumerator _Open()
         {
-            _isOpened = true;
+            _isOpening = true;
             while (Vector3.Distance(transform.position, _openPosition) > 0.01f)
             {
                 // Lerp by Speed*deltaTime eases out; the loop ends within 0.01 and then snaps
@@ -311,27 +311,27 @@ namespace Assets.scripts.Game
                 transform.position = Vector3.Lerp(transform.position, _openPosition, Speed * Time.deltaTime);
                 // A close started mid-open stops this slide so the two do not fight over the
                 // position.
-                if (_isClosed)
+                if (_isClosing)
                 {
-                    _isOpened = false;
+                    _isOpening = false;
                     yield break;
                 }
                 yield return null;
             }
             transform.position = _openPosition;
-            _isOpened = false;
+            _isOpening = false;
         }
 
         private IEnumerator _Close()
         {
-            _isClosed = true;
+            _isClosing = true;
             while (Vector3.Distance(transform.position, _startPosition) > 0.01f)
             {
                 transform.position = Vector3.Lerp(transform.position, _startPosition, Speed * Time.deltaTime);
                 yield return null;
             }
             transform.position = _startPosition;
-            _isClosed = false;
+            _isClosing = false;
         }
     }
 }
