@@ -115,7 +115,7 @@ public class C_Game : MonoBehaviour
     void Update()
     {
         f_Click();
-        f_StartHelp2();
+        f_StartHelp();
         f_ArrowBlinck();
     }
 
@@ -183,7 +183,7 @@ public class C_Game : MonoBehaviour
                     m_arrowBlinc = false;
                     for(int i=0;i<ml_Arrow.Count;i++)
                     ml_Arrow[i].color = new Color(1f, 1f, 1f, 1f);
-                    mc_Rooms.f_RoomsMove((hit.collider.GetComponent<C_Arrow>().f_ArrowType()));
+                    mc_Rooms.f_RoomsMove(hit.collider.GetComponent<C_Arrow>().f_ArrowType());
                     
                 }else if (hit.collider.CompareTag("back"))
                 {
@@ -484,15 +484,15 @@ public class C_Game : MonoBehaviour
     /// </summary>
     private bool f_CanStateOnTelega()
     {
-        bool a = false;
+        bool found = false;
         for (int i = 0; i < ml_BugDespPos.Count; i++)
             if (Vector3.Distance(ml_BugDespPos[i].f_getPos(), mc_Item.f_GetPos()) < 1f && !ml_BugDespPos[i].f_IsFull())
             {
                 mc_Item.m_Telega = i;
-                a = true;
+                found = true;
                 break;
             }
-        return a;
+        return found;
     }
     /// <summary>
     /// Matches the item to a place in the current room with the same ID. On a match it marks that
@@ -501,17 +501,17 @@ public class C_Game : MonoBehaviour
     /// </summary>
     private bool f_CanStateOnScene()
     {
-        bool a = false;
+        bool found = false;
         for (int i = 0; i < md_Rooms[m_CurentRoom].Count; i++)
             if (mc_Item.m_ID == md_Rooms[m_CurentRoom][i].m_IDPlace)
             {
-                a = true;
+                found = true;
                 mc_Item.m_CurentID = md_Rooms[m_CurentRoom][i].m_IDPlace;
                 md_Rooms[m_CurentRoom][i].s_isReady = true;
                 mc_Item.m_PlaceNum = i;
                 break;
             }
-        return a;
+        return found;
     }
 
     private void f_InitItems()
@@ -519,8 +519,8 @@ public class C_Game : MonoBehaviour
 
         for (int i = 0; i < ml_Predmets.Count; i++)
         {
-            GameObject tmp = Instantiate(ml_Predmets[i], Vector3.zero, Quaternion.identity) as GameObject;
-            ml_Items.Add(tmp.GetComponent<C_Item>());
+            GameObject copy = Instantiate(ml_Predmets[i], Vector3.zero, Quaternion.identity) as GameObject;
+            ml_Items.Add(copy.GetComponent<C_Item>());
         }
         print(ml_Items.Count);
         f_SetPos();
@@ -578,15 +578,15 @@ public class C_Game : MonoBehaviour
         // One of the first four places in room 4 is picked, and its item is moved into cart 1, so
         // room 4 always starts with at least four places and an item in the cart. This runs after
         // the shuffle so it overrides the item's scene placement.
-        int tmp = Random.Range(0, 4);
-        int id = md_Rooms[4][tmp].m_IDPlace;
+        int placeIndex = Random.Range(0, 4);
+        int id = md_Rooms[4][placeIndex].m_IDPlace;
         for (int i = 0; i < ml_Items.Count; i++)
         {
             if (ml_Items[i].m_ID == id)
             {
                     ml_Items[i].m_SetInTrue = false;
                     ml_Items[i].GetComponent<BoxCollider>().enabled = true;
-                    md_Rooms[4][tmp].s_isReady = false;
+                    md_Rooms[4][placeIndex].s_isReady = false;
                     ml_Items[i].f_SetShadow(false);
                     ml_Items[i].f_SetScale(ml_Items[i].m_StartScaleOnBug);
                     ml_Items[i].f_SetParent(ml_BugDespPos[1].f_getTrans(), Inventar.transform);
@@ -718,12 +718,12 @@ public class C_Game : MonoBehaviour
     /// Fades each sprite in turn by 3 alpha per second. The loop exits only once the alpha is above
     /// 1, so each sprite takes about a third of a second.
     /// </summary>
-    IEnumerator c_SetVisible(params object[] arg)
+    IEnumerator c_SetVisible(params SpriteRenderer[] arg)
     {
         SpriteRenderer spr = null;
         for (int i = 0; i < arg.Length; i++)
         {
-            spr = (SpriteRenderer)arg[i];
+            spr = arg[i];
             // The condition is <= 1, so the loop keeps adding one more step past full alpha before
             // it exits.
             while (spr.color.a <= 1)
@@ -742,7 +742,7 @@ public class C_Game : MonoBehaviour
     /// highlights fire after 5 idle seconds, but only while nothing is moving and only after
     /// m_CanStartHelp has been set again by a release.
     /// </summary>
-    private void f_StartHelp2()
+    private void f_StartHelp()
     {
 
         if (m_CanStartHelp)
