@@ -70,12 +70,9 @@ public class C_ButtonOff : MonoBehaviour
 
             yield return null;
         }
-        yield
-        return
-        new WaitForSeconds(2f);
+        yield return new WaitForSeconds(2f);
         Application.LoadLevel(2);
-        yield
-        return null;
+        yield return null;
     }
 
 }

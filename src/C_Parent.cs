@@ -49,9 +49,7 @@ public class C_Parent : MonoBehaviour {
 		{
 			ml_ParentAnimator[i].SetBool("move", false);
 		}
-		yield
-		return
-		new WaitForSeconds(2f);
+		yield return new WaitForSeconds(2f);
 		print("Mama_Say");
 		ml_ParentAnimator[0].SetBool("speak", true);
 
@@ -61,9 +59,7 @@ public class C_Parent : MonoBehaviour {
 		mas_Source.clip = clip;
 		mas_Source.Play();
 
-		yield
-		return
-		new WaitForSeconds(mas_Source.clip.length);
+		yield return new WaitForSeconds(mas_Source.clip.length);
 		mas_Source.clip = null;
 
 		print("Mama_Fall");
@@ -72,9 +68,7 @@ public class C_Parent : MonoBehaviour {
 		{
 			ml_ParentAnimator[i].SetBool("fall", true);
 		}
-		yield
-		return
-		new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		bool b = false;
 		bool pepaSay = false;
 		// The win check runs only after the parents have fallen.
@@ -117,9 +111,7 @@ public class C_Parent : MonoBehaviour {
 				ml_ParentAnimatorHouseOut[i].SetBool("fall", true);
 			}
 			C_Sound.f_PlaySound(mc_Game.mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.parentsHAHA]);
-			yield
-			return
-			new WaitForSeconds(1f);
+			yield return new WaitForSeconds(1f);
 			// Full cover fade at 2 alpha per second, then the game is erased and level 1 loads.
 			while (msr_ZTm.color.a <= 1f)
 			{
