@@ -71,7 +71,7 @@ public class C_MainMenu : MonoBehaviour
             // Only tagged colliders within 50 units count, and they must carry C_ButtonType.
             if (hit.collider.CompareTag("menuItems"))
             {
-                mc_ButType = (hit.collider.GetComponent<C_ButtonType>()).f_StartScaleDown();
+                mc_ButType = hit.collider.GetComponent<C_ButtonType>().f_StartScaleDown();
             }
         }
     }
@@ -84,40 +84,40 @@ public class C_MainMenu : MonoBehaviour
         switch (me_But)
         {
             case C_Enums.ButtonType.eBack:
-                print((C_Enums.ButtonType.eBack));
+                print(C_Enums.ButtonType.eBack);
                 break;
             case C_Enums.ButtonType.eExit:
-                print((C_Enums.ButtonType.eExit));
+                print(C_Enums.ButtonType.eExit);
                 C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.otherButton]);
                 Application.Quit();
                 break;
             case C_Enums.ButtonType.eMenu:
-                print((C_Enums.ButtonType.eMenu));
+                print(C_Enums.ButtonType.eMenu);
                 break;
             case C_Enums.ButtonType.ePro:
                 C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.startButton]);
-                print((C_Enums.ButtonType.ePro));
+                print(C_Enums.ButtonType.ePro);
                 break;
             case C_Enums.ButtonType.ePlay:
                 Clauds.SetActive(false);
                 // Clouds are hidden before the play zoom starts.
                 C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.startButton]);
-                print((C_Enums.ButtonType.ePlay));
+                print(C_Enums.ButtonType.ePlay);
                 mc_ButOff.f_ButtonOff();
                 break;
             case C_Enums.ButtonType.eSite:
                 C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.otherButton]);
-                print((C_Enums.ButtonType.eSite));
+                print(C_Enums.ButtonType.eSite);
                 Application.OpenURL("market://search?q=pub:Example+Studio");
                 break;
             case C_Enums.ButtonType.eRate:
                 print(Assets.scripts.Menu.Interface.AudioClips.Count);
                 C_Sound.f_PlaySound(mas_Effects, Assets.scripts.Menu.Interface.AudioClips[C_Enums.Effects.otherButton]);
-                print((C_Enums.ButtonType.eRate));
+                print(C_Enums.ButtonType.eRate);
                 Application.OpenURL("market://details?id=com.example.app");
                 break;
             case C_Enums.ButtonType.eSound:
-                print((C_Enums.ButtonType.eSound));
+                print(C_Enums.ButtonType.eSound);
                 mc_ButType.GetComponent<C_SoundCheck>().f_soundCheck();
                 break;
 

@@ -55,7 +55,6 @@ namespace Assets.scripts.All
             if (Input.GetMouseButtonUp(0))
             {
                 _exit = false;
-                RaycastHit hit;
 
                 // Holds the release delta in screen pixels along the scroll axis; only a move over
                 // 60 pixels counts as a flick.
@@ -90,7 +89,7 @@ namespace Assets.scripts.All
 			if (Mathf.Abs(dt) > 1)
 				yield break;
 
-            var move = new Vector3(ScrolableObject.position.x, ScrolableObject.position.y, ScrolableObject.position.z);
+            var move = ScrolableObject.position;
 
             if (vector == Vector.Vertical)
                 move += new Vector3(0, dy / 20.0f, 0);
