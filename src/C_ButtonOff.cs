@@ -27,13 +27,13 @@ public class C_ButtonOff : MonoBehaviour
     IEnumerator c_ButtonsOff()
     {
         Vector3 camDest = new Vector3(0f, -0.5f, -10f);
-        bool b = false;
+        bool zoomed = false;
         // The last button keeps its collider.
         for (int i = 0; i < ml_ButtonsMenu.Count - 1; i++)
         {
             ml_ButtonsMenu[i].GetComponent<BoxCollider>().enabled = false;
         }
-        while (!b)
+        while (!zoomed)
         {
             for (int i = 0; i < ml_ButtonsMenu.Count; i++)
             {
@@ -63,7 +63,7 @@ public class C_ButtonOff : MonoBehaviour
             }
             if (Camera.main.orthographicSize <= 0.47f)
             {
-                b = true;
+                zoomed = true;
                 // Snapping to 0.44 fixes the end size whatever the last frame's step was.
                 Camera.main.orthographicSize = 0.44f;
             }

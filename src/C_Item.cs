@@ -125,15 +125,15 @@ public class C_Item : MonoBehaviour
     /// <summary>
     /// Must run before s_InBug is set, since it creates PrototypeGameObject.
     /// </summary>
-    public void f_Start(Transform tmp, int _id)
+    public void f_Start(Transform place, int _id)
     {      
         m_StartScaleOnScene = transform.localScale;
         m_CurentID = _id;
         m_StartScaleOnBug = m_StartScaleOnScene * m_ScaleIndex;
-        ms_Parent = tmp;
-        // The world position of tmp is written as local position before reparenting.
-        transform.localPosition = tmp.position;
-        transform.parent = tmp;
+        ms_Parent = place;
+        // The world position of place is written as local position before reparenting.
+        transform.localPosition = place.position;
+        transform.parent = place;
         PrototypeGameObject = new GameObject(gameObject.name + "Prototype");
         var spriteRenderer = PrototypeGameObject.AddComponent<SpriteRenderer>();
         spriteRenderer.sprite = gameObject.GetComponent<SpriteRenderer>().sprite;

@@ -99,7 +99,7 @@ public class C_Locale : MonoBehaviour
 	IEnumerator c_Up(int i)
 	{
 		print("starCur");
-		Vector3 tmp = new Vector3(ms_lang.localPosition.x, md_FlagPos[(C_Enums.Local)i], ms_lang.localPosition.z);
+		Vector3 dest = new Vector3(ms_lang.localPosition.x, md_FlagPos[(C_Enums.Local)i], ms_lang.localPosition.z);
 		// Both arrow colliders are turned off while the strip moves, so the index cannot change
 		// mid-animation.
 		ml_Button[0].enabled = false;
@@ -108,7 +108,7 @@ public class C_Locale : MonoBehaviour
 		// does end.
 		while (ms_lang.localPosition.y != md_FlagPos[(C_Enums.Local)i])
 		{	
-			ms_lang.localPosition = Vector3.MoveTowards(ms_lang.localPosition, tmp, Time.deltaTime*5);			
+			ms_lang.localPosition = Vector3.MoveTowards(ms_lang.localPosition, dest, Time.deltaTime*5);			
 
 			yield return null;
 		}

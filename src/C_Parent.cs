@@ -69,7 +69,7 @@ public class C_Parent : MonoBehaviour {
 			ml_ParentAnimator[i].SetBool("fall", true);
 		}
 		yield return new WaitForSeconds(1f);
-		bool b = false;
+		bool zoomedOut = false;
 		bool pepaSay = false;
 		// The win check runs only after the parents have fallen.
 		if (mc_Game.f_RoomsClear())
@@ -83,7 +83,7 @@ public class C_Parent : MonoBehaviour {
 				msr_House.color += new Color(0f, 0f, 0f, 4f * Time.deltaTime);
 				yield return null;
 			}
-			while (!b)
+			while (!zoomedOut)
 			{
 				// Size grows 3.75 per second. The background starts fading at 6, the second voice
 				// plays once at 20.5, and the zoom stops at 35.5. From size 5 that is about 8
@@ -101,7 +101,7 @@ public class C_Parent : MonoBehaviour {
 				}
 				if (Camera.main.orthographicSize >= 35.5f)
 				{
-					b = true;
+					zoomedOut = true;
 				}
 				yield return null;
 			}

@@ -13,8 +13,8 @@ public class C_Sound : MonoBehaviour
 		// Each call replaces the list, so clips from an earlier path are dropped.
 		ml_OtherSounds = new List<AudioClip>();
 		print(path);
-        AudioClip[] g = Resources.LoadAll<AudioClip>(path);
-        ml_OtherSounds.AddRange(g);
+        AudioClip[] clips = Resources.LoadAll<AudioClip>(path);
+        ml_OtherSounds.AddRange(clips);
 		print(ml_OtherSounds.Count);
     }
 
@@ -22,9 +22,9 @@ public class C_Sound : MonoBehaviour
     {
         ml_OtherVoise = new List<AudioClip>();
         print(path);
-        AudioClip[] g = Resources.LoadAll<AudioClip>(path);
-        for (int i = 0; i < g.Length; i++)
-            ml_OtherVoise.Add(g[i]);
+        AudioClip[] clips = Resources.LoadAll<AudioClip>(path);
+        for (int i = 0; i < clips.Length; i++)
+            ml_OtherVoise.Add(clips[i]);
         print(ml_OtherVoise.Count);
     }
 
