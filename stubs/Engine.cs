@@ -1,5 +1,5 @@
 // Stand-in for the game engine's player loop: the host (example/) registers scene builders, sets Input
-// and calls Frame(). A frame runs mouse events, Start, Update, Invoke, coroutines, visibility events,
+// and calls Frame(). A frame runs Start, mouse events, Start, Update, Invoke, coroutines, visibility events,
 // then destroys and scene loads. What a player would hear and see is written to ml_Log.
 using System;
 using System.Collections;
@@ -64,13 +64,10 @@ namespace UnityEngine
         {
             m_Frame++;
             Input.f_Frame();
+            // Start comes before the mouse events, and again for what those events switched on.
+            f_Start();
             f_Mouse();
-            var live = ml_Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.ml_Components.OfType<MonoBehaviour>()).ToList();
-            foreach (var b in live.Where(b => b.enabled && !b.m_Started && b.gameObject.activeInHierarchy))
-            {
-                b.m_Started = true;
-                f_Call(b, "Start");
-            }
+            var live = f_Start();
             foreach (var b in live.Where(b => b.enabled && b.m_Started && b.gameObject.activeInHierarchy)) f_Call(b, "Update");
             foreach (var i in ml_Invokes.Where(i => i.m_Time <= Time.time).ToList())
                 if (ml_Invokes.Remove(i) && i.m_Owner) f_Call(i.m_Owner, i.m_Method);
@@ -86,6 +83,17 @@ namespace UnityEngine
             var op = ml_Async.FirstOrDefault(a => a.allowSceneActivation);
             if (op != null) m_Load = op.m_Level;
             if (m_Load >= 0) LoadScene(m_Load);
+        }
+
+        private static List<MonoBehaviour> f_Start()
+        {
+            var live = ml_Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.ml_Components.OfType<MonoBehaviour>()).ToList();
+            foreach (var b in live.Where(b => b.enabled && !b.m_Started && b.gameObject.activeInHierarchy))
+            {
+                b.m_Started = true;
+                f_Call(b, "Start");
+            }
+            return live;
         }
 
         internal static void f_Wake(GameObject go)

@@ -378,6 +378,16 @@ public class C_JobsTests
     public void ScrollDragsItsObjectAndButtonsShrinkUnderTheMouse()
     {
         f_New();
+        // The mouse already rests on the Site button when the menu starts.
+        C_Host.f_Press(-6f, 0f, false);
+        Engine.LoadScene(1);
+        var button = Engine.Find("SiteButton").transform;
+        C_Host.f_Wait(2f);
+        Assert.InRange(button.localScale.x, 0.9f, 0.92f);
+        C_Host.f_Press(0f, 0f, false);
+        C_Host.f_Wait(2f);
+        Assert.InRange(button.localScale.x, 0.98f, 1f);
+
         var list = Engine.Find("List").transform;
         C_Host.f_Drag(3f, -1.5f, 3f, 1.5f);
         Assert.True(list.position.y > 0.5f);
@@ -393,13 +403,5 @@ public class C_JobsTests
         C_Host.f_Drag(3f, -1.5f, 3f, 1.5f);
         Assert.Equal(0f, content.transform.position.x, 3);
         Assert.True(content.transform.position.y > 0.5f);
-
-        var button = Engine.Find("SiteButton").transform;
-        C_Host.f_Press(button.position.x, button.position.y, false);
-        C_Host.f_Wait(2f);
-        Assert.InRange(button.localScale.x, 0.9f, 0.92f);
-        C_Host.f_Press(0f, 0f, false);
-        C_Host.f_Wait(2f);
-        Assert.InRange(button.localScale.x, 0.98f, 1f);
     }
 }
